@@ -97,7 +97,7 @@ namespace UnityEngine
             Click();
 
             List<MonoBehaviour> theBehaviours = itsComponents.OfType<MonoBehaviour>().ToList();
-            foreach (MonoBehaviour theBehaviour in theBehaviours.Where(IsRunning))
+            foreach (MonoBehaviour theBehaviour in theBehaviours)
             {
                 if (!theBehaviour.isStarted && IsRunning(theBehaviour))
                 {
