@@ -89,7 +89,7 @@ public class Player
         List<string> theLines = new List<string>
         {
             Invariant($"time {Time.time:0.00}s  window {Screen.width}x{Screen.height}{(Screen.fullScreen ? " full screen" : "")}  volume {AudioListener.volume:0.000}") + theLetterbox,
-            Invariant($"background ({Byte(theBackground.r)},{Byte(theBackground.g)},{Byte(theBackground.b)})  fader {Image("Fader").color.a:0.00}  cursor {(EngineHost.cursor ? EngineHost.cursor.name : "default")}"),
+            Invariant($"background ({Byte(theBackground.r)},{Byte(theBackground.g)},{Byte(theBackground.b)})  fader {FindImage("Fader").color.a:0.00}  cursor {(EngineHost.cursor ? EngineHost.cursor.name : "default")}"),
             $"score {Number("GameScore")}  record {Number("GameRecord")}  turn dots {Find("TurnDisplay").transform.GetComponentsInChildren<Transform>(false).Count(t => t.name == "TurnDot")}  abort {Shown("AbortDisplay")}  guide {Shown("GameGuide")}",
             "field " + string.Join(" ", Enumerable.Range(0, 9).Select(i => Digit("GameFrame" + i, "GameDigitL") + "|" + Digit("GameFrame" + i, "GameDigitR"))),
             "live " + Live(itsConsoleButtons),
@@ -104,7 +104,7 @@ public class Player
     {
         if (Find("HelpPanel").activeInHierarchy)
         {
-            Rect thePage = Image("HelpContent").sprite.rect;
+            Rect thePage = FindImage("HelpContent").sprite.rect;
             string theTab = Enumerable.Range(1, 4).FirstOrDefault(i => !Find("PageButton" + i).GetComponent<Button>().interactable).ToString();
             return $"panel help  page {(thePage.x < 256 ? 1 : 2) + (thePage.y < 500 ? 2 : 0)}  tab {theTab}  live {Live(new[] { "CloseButton" })}";
         }
@@ -127,7 +127,7 @@ public class Player
         return EngineHost.Find(theName);
     }
 
-    private static Image Image(string theName)
+    private static Image FindImage(string theName)
     {
         return Find(theName).GetComponent<Image>();
     }
