@@ -20,7 +20,7 @@ namespace UnityEngine
         private static readonly bool[] itsHeld = new bool[3];
         private static readonly bool[] itsWasHeld = new bool[3];
 
-        public static Vector3 mousePosition { get; internal set; }
+        public static Vector3 mousePosition { get; }
 
         public static bool GetButtonDown(string theName)
         {
