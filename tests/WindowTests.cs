@@ -64,6 +64,19 @@ public class WindowTests
     }
 
     [Fact]
+    public void AScreenManagerWithoutACameraStillWatchesTheWindow()
+    {
+        using Session theSession = new Session();
+        EngineHost.Reset(theSession.itsDataPath, "1.0.0");
+        MainScene.Build();
+        Object.Destroy(Session.Get<Camera>("Screen Camera"));
+        EngineHost.Load();
+        EngineHost.ResizeWindow(1000, 700);
+        EngineHost.Run(1.5f);
+        Assert.Equal(0.098, Session.Get<Camera>("Main Camera").rect.y, 3);
+    }
+
+    [Fact]
     public void AWindowUnderHalfTheStandardSizeAtLoadIsReset()
     {
         using Session theSession = new Session(600, 300);

@@ -56,7 +56,7 @@ public class ScreenManager : MonoBehaviour
 		float theCheckTime = float.PositiveInfinity;
 
 		// 自身のカメラの深度を明示的に減らす
-		if (Camera.main.depth <= itsCamera.depth)
+		if (itsCamera && Camera.main.depth <= itsCamera.depth)
 		{
 			itsCamera.depth = Camera.main.depth - 1;
 			if (Application.isEditor)

@@ -45,7 +45,10 @@ public class ScreenManagerCamera : MonoBehaviour
 		{
 			for (int i = 0; i < itsInstanceCount; i++)
 			{
-				itsInstances[i].ChangeAspect(theScale);
+				if (itsInstances[i])
+				{
+					itsInstances[i].ChangeAspect(theScale);
+				}
 			}
 		}
 	}
