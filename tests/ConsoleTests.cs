@@ -1,4 +1,4 @@
-// Jobs 1, 5, 8, 9 and 10: start-up, help pages, console slide, quit and version.
+// Start-up, help pages, console slide, quit and version.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 2-4: play a game, abort one, keep the best time; and the classes they rest on.
+// Play a game, abort one, keep the best time; and the classes they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// Job 6: the volume dial, through MouseClickDispatcher, MouseClickReceiver, UiDialControll and LoopAudio.
+// The volume dial, through MouseClickDispatcher, MouseClickReceiver, UiDialControll and LoopAudio.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Job 7: window sizes, full screen, fit, reset and letterbox (ScreenManager, ScreenManagerCamera, ScreenSizeSelectorTg).
+// Window sizes, full screen, fit, reset and letterbox (ScreenManager, ScreenManagerCamera, ScreenSizeSelectorTg).
 using UnityEngine;
 using Xunit;
 
